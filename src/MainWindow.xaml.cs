@@ -20,7 +20,7 @@ namespace WaveDemo
         /// Single-precision 2π, shared by the time wrap in timerAnim_Tick and the crest-index
         /// bounds in the Draw methods.
         /// </summary>
-        const float PI2 = 6.2831855f;
+        const float PI2 = (float)(2 * Math.PI);
         int type;
 
         /// <summary>
