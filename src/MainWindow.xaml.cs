@@ -292,7 +292,7 @@ namespace WaveDemo
             float x_p;
             for (int xd = first_x; xd <= last_x; xd++)
             {
-                x_p = (float)(((2 * xd + 1) * Math.PI + d * f * t) / (0.01f * k));
+                x_p = (float)(((2 * xd + 1) * Math.PI + d * f * t) / kd);
                 xx = kd * x_p - d * f * t;
                 yy = A * Math.Sin(xx);
                 lineg_all_p3.Add(new LineGeometry());
