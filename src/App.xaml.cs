@@ -5,7 +5,7 @@ namespace WaveDemo
 	/// <summary>
 	/// App.xaml の相互作用ロジック
 	/// </summary>
-	public partial class App : System.Windows.Application
+	public partial class App : Application
 	{
 	}
 }
